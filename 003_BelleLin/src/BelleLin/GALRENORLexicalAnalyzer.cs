@@ -107,9 +107,9 @@ namespace BelleLin
 			int lineNo = lineNo1;
 
 			string res = "";
-			// Walks back from forward, prefixing characters and tagging each line break with its
-			// number, until ln lines are collected or line 0 is passed.
-			for (int i = (forward < sourceFile.Length ? forward : sourceFile.Length - 1 ); i >= 0 ; i--)
+			// Walks back from the last character read, prefixing characters and tagging each line
+			// break with its number, until ln lines are collected or line 0 is passed.
+			for (int i = (forward < sourceFile.Length ? forward - 1 : sourceFile.Length - 1 ); i >= 0 ; i--)
 			{
 				if (sourceFile[i] == '\n')
 				{
@@ -182,6 +182,11 @@ namespace BelleLin
 				c = nextchar();
 			}
 
+			// Input that ends in a state that is not final is a dead end as well.
+			if (state != -1 && IsDone() && Array.IndexOf(FinalStates, state) < 0)
+			{
+				path.Add(state = -1);
+			}
 
 
 			// return back to the last final state or back to any state with lookahead != null
@@ -196,6 +201,8 @@ namespace BelleLin
 					state = (int)path[i];			// get the last state
 
 					forward--;						// retract the pointer
+					if (forward < sourceFile.Length && sourceFile[forward] == '\n')
+						lineNo--;				// a retracted line end is read again
 
 					for (int j = 0; j < FinalStates.Length; j++)
 					{

@@ -152,14 +152,14 @@ namespace BelleLin
             }
         }
         /// <summary>
-        /// At end of input the token is always "$". A null symbol from the lexer makes the raw text
-        /// the token name.
+        /// At end of input the token is always "$"; a last token read up to the end comes first. A
+        /// null symbol from the lexer makes the raw text the token name.
         /// </summary>
         PToken nextToken()
         {
             PToken ret;
             string sym = (string)lexan.lexan();
-            if (lexan.IsDone())
+            if (sym == null && lexan.IsDone())
             {
                 sym = "$";
                 ret = new PToken("$", "$");

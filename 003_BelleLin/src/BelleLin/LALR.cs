@@ -167,9 +167,8 @@ namespace BelleLin
             bool changed = false;
             int pos2;
             Productions newK;
-            // Repeats until a full pass adds no new state. A pass that only merges lookaheads into
-            // an existing state does not set changed, so lookaheads merged late are not carried on
-            // to successor states already built.
+            // Repeats until a full pass adds no new state and no new lookahead, so lookaheads
+            // merged late are carried on to successor states already built.
             do
             {
                 changed = false; 
@@ -199,7 +198,7 @@ namespace BelleLin
                         {
                             newK = (Productions)setC[pos2];
                            
-                            newK.UnionLookhead(K);
+                            if (newK.UnionLookhead(K)) changed = true;
                             C.nfa.transition.Add(i, X, pos2);
                         }
                     }
@@ -263,9 +262,8 @@ namespace BelleLin
         /// </summary>
         public LALRParsingTable RecoverError(LALRParsingTable tab, Collection Col)
         {
-            // Sorting places entries for the same state and symbol next to each other. Only the
-            // case where the earlier entry is 'r' and the later one is 's' gets resolved, so this
-            // relies on the sort order.
+            // Sorting places entries for the same state and symbol next to each other. A reduce
+            // and a shift are resolved in either order; ir and js hold their indexes.
             tab.ActionTable.transition.Sort();
 
             NFA ACTION       = tab.ActionTable;
@@ -292,9 +290,10 @@ namespace BelleLin
                         if (ti.p == tj.p && ti.edge == tj.edge)
                         {                  
 
-                            if (ti.action == 'r' && tj.action == 's')//reduce shift charcter 
+                            if (ti.action == 'r' && tj.action == 's' || ti.action == 's' && tj.action == 'r')//reduce shift charcter 
                             {
-                                Production p = (Production)G.P[ti.q];// ti.q : reduce 시 사용된 production number 이다.
+                                int ir = ti.action == 'r' ? i : j, js = ti.action == 'r' ? j : i;
+                                Production p = (Production)G.P[((Trans)ACTION.transition.transs[ir]).q];// reduce 시 사용된 production number 이다.
 
                                 string symbol = "";
 
@@ -324,10 +323,10 @@ namespace BelleLin
                                 {
                                     if (pr > ps || (pr == ps && associativity == "left"))
                                     {
-                                        ACTION.transition.transs.RemoveAt(j); del = true; 
+                                        ACTION.transition.transs.RemoveAt(js); del = true; 
                                     }
                                     else
-                                    { ACTION.transition.transs.RemoveAt(i); del = true; 
+                                    { ACTION.transition.transs.RemoveAt(ir); del = true; 
                                     }
                                 }
                             }
@@ -409,15 +408,13 @@ namespace BelleLin
             Productions closureI = (Productions)I.Clone();
 
             bool extended = false;
-            int i = 0;
 
             do
             {
                 extended = false;
-                // i is not reset between passes, so only items appended since the last pass are
-                // expanded. A lookahead merged into an older item is not passed on to the items it
-                // produces.
-                for (int count = closureI.Count; i < count; i++)
+                // Every pass starts again at item 0, so a lookahead merged into an older item is
+                // passed on to the items it produces.
+                for (int count = closureI.Count, i = 0; i < count; i++)
                 {
                     Production p = (Production)closureI[i];
                     string pointedSymbol = p.PointedSymbol;
@@ -436,11 +433,11 @@ namespace BelleLin
                         {
                             tails = FIRSTS(G, tail);
 
-                            // Lookahead falls through to the item's own lookahead only when
-                            // epsilon is in FIRST(β) at an index above 0; an epsilon at index 0 is
-                            // not noticed.
-                            if (tails.IndexOf(Epsilon) > 0)//마지막에 epsilon 이 있으면 
+                            // Lookahead falls through to the item's own lookahead when β can be
+                            // empty; the epsilon itself is no lookahead.
+                            if (tails.IndexOf(Epsilon) >= 0)//마지막에 epsilon 이 있으면 
                             {
+                                tails.Remove(Epsilon);
                                 foreach (Object symbol in p.lookahead)
                                 {
                                     string str = (string)symbol;
@@ -629,7 +626,8 @@ namespace BelleLin
                                 {
                                     result = AddFirst(G, p.left, Y);
                                     if (result) changed = true;
-                                    done[i] = true;
+                                    // Done only when nothing before Y can still grow.
+                                    done[i] = j == 0;
                                     break;
                                 }
                                 else
@@ -639,9 +637,10 @@ namespace BelleLin
 
                                     if (FIRSTYj.IndexOf("") != -1)  
                                     {
-                                            result = AddFirst(G, p.left, FIRSTYj);
-                                            if (result) changed = true;
-                                        
+                                        // epsilon joins only when the last symbol can be empty too
+                                        for (int k = 0; k < FIRSTYj.Count; k++)
+                                            if (((string)FIRSTYj[k] != "" || j == p.rights.Count - 1) && AddFirst(G, p.left, (string)FIRSTYj[k]))
+                                                changed = true;
                                     }
                                     else
                                     {
@@ -660,7 +659,7 @@ namespace BelleLin
 
         /// <summary>
         /// FIRST of a symbol string: stops at the first terminal or at the first nonterminal
-        /// without epsilon. Epsilon is not added even when every symbol can be empty.
+        /// without epsilon. Epsilon is added last when every symbol can be empty.
         /// </summary>
         ArrayList FIRSTS( Grammar G, ArrayList alpha)
         {
@@ -677,12 +676,9 @@ namespace BelleLin
                 ArrayList list = this.GetFirst(G ,s );
                 if (list.IndexOf("")!= -1) 
                 {
-                    // Removes "" from the shared FIRST list in G.F itself, so later lookups no
-                    // longer see that this nonterminal can be empty.
-                    list.Remove("");
                     for (int j = 0; j < list.Count; j++)
                     {
-                        if (firsts.IndexOf((string)list[j]) == -1)
+                        if ((string)list[j] != "" && firsts.IndexOf((string)list[j]) == -1)
                             firsts.Add((string)list[j]);                        
                     }
                 }
@@ -698,6 +694,7 @@ namespace BelleLin
                 }
                 
             }
+            firsts.Add(Epsilon);
             return firsts;
         }
 

@@ -79,6 +79,12 @@ namespace BelleLin
             }
 
             //Automatically-generated Parser의 오류로 인해 정의한 메소드
+            public void Add(string prod, int errorState)
+            {
+                parser.grammar.ProdAdd(prod);
+            }
+
+            //Automatically-generated Parser의 오류로 인해 정의한 메소드
             public void Add(string symbol, string associativity, int prioty)
             {
                 // Arguments are passed to parsingRule.Add in a different order: associativity,

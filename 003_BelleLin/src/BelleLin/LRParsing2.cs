@@ -699,21 +699,28 @@ namespace BelleLin
         }
 
 
-        public void UnionLookhead(Productions J)
+        /// <summary>
+        /// Returns true when a lookahead was added.
+        /// </summary>
+        public bool UnionLookhead(Productions J)
         {
+            bool added = false;
             foreach (Production p in J)
             {
-                // Every item of J must match an item here by head and body; if none does, i is -1
-                // and the indexer throws. Because the dot is ignored, items differing only in dot
-                // position all merge into the first match.
-                int i = this.IsHas(p);
+                // Every item of J must match an item here by head, body and dot; if none does, i
+                // is -1 and the indexer throws.
+                int i = this.IsHasSameCore(p);
                 Production local = ((Production)this[i]);
 
                 //Union of Lookhead
                 foreach (string s in p.lookahead)
                     if (!local.lookahead.Contains(s))
+                    {
                         local.lookahead.Add(s);
+                        added = true;
+                    }
             }
+            return added;
         }
 
         public void Display()

@@ -422,7 +422,7 @@ namespace BelleLin
         public void Add(int p, string edge, char action, int q)
         {
             foreach (Trans t in transs)
-                if (t.p == p && t.edge == edge && t.q == q)
+                if (t.p == p && t.edge == edge && t.q == q && t.action == action)
                     return;
 
             transs.Add(new Trans(p, edge, q, action, null));

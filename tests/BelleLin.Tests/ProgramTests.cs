@@ -1,0 +1,87 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using IxdeTia;
+using Xunit;
+
+namespace BelleLin.Tests
+{
+    public class ProgramTests
+    {
+        static readonly string root = FindRoot();
+        readonly string dir = Path.Combine(Path.GetTempPath(), "bellelin-" + Guid.NewGuid().ToString("N"));
+
+        static string FindRoot()
+        {
+            string path = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(path, "BelleLin.sln"))) path = Path.GetDirectoryName(path);
+            return path;
+        }
+
+        /// <summary>Runs a console program of the solution from dir/a/b, so that its "../../" file is in dir.</summary>
+        string Run(string project, string dataFile, string data)
+        {
+            Directory.CreateDirectory(Path.Combine(dir, "a", "b"));
+            File.WriteAllText(Path.Combine(dir, dataFile), data);
+            string exe = Path.Combine(root, project, "bin", "Debug", Path.GetFileName(project) + ".exe");
+            var start = new ProcessStartInfo("mono", "\"" + exe + "\"")
+            {
+                WorkingDirectory = Path.Combine(dir, "a", "b"),
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+            };
+            using (Process process = Process.Start(start))
+            {
+                process.StandardInput.Close();
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
+            }
+        }
+
+        [Fact]
+        public void IfCodeCountsWordsLinesAndCharacters()
+        {
+            string output = Run("001_BelleLin/src/if_code", "data.txt", "ab 12\ncd, e\n");
+
+            Assert.EndsWith("Word No:4 LineNo:2 CharacterNo:12", output);
+        }
+
+        [Fact]
+        public void ExampleWorkClassifiesTokens()
+        {
+            string output = Run("002_BelleLin/src/example_work", "test.txt", "Hello 12 7 3.14 1.5E2 a@b.cd\n");
+
+            Assert.Contains("[SCIENTIFIC]1.5E2", output);
+            Assert.EndsWith("String: 6\nLine: 1\nCharacter: 29\nEven: 1\nOdd: 1\nInt: 2\nReal: 1\nScientific: 1\nIdentifier: 1\nEmail: 1", output);
+        }
+
+        [Fact]
+        public void EditorSavesAndOpensADocumentInBothEncodings()
+        {
+            Directory.CreateDirectory(dir);
+            string text = "%{\r\n%}\r\n%%\r\n[a-zé]+ { return \"ID\"; }\r\n%%\r\n";
+            foreach (bool unicode in new[] { true, false })
+            {
+                using (var form = new Form1())
+                {
+                    TextBox memo = form.Controls.OfType<TextBox>().Single();
+                    var lexCompile = ((ToolStripMenuItem)form.MainMenuStrip.Items[1]).DropDownItems[0];
+                    string path = Path.Combine(dir, "words" + unicode + ".lex");
+                    form.UnicodeOption = unicode;
+                    memo.Text = text;
+                    form.SaveDocument(path);
+                    memo.Text = "";
+
+                    form.OpenDocument(path);
+
+                    Assert.Equal(text, memo.Text);
+                    Assert.True(lexCompile.Enabled);
+                }
+            }
+        }
+    }
+}
