@@ -69,7 +69,7 @@ namespace BelleLin.Tests
                 using (var form = new Form1())
                 {
                     TextBox memo = form.Controls.OfType<TextBox>().Single();
-                    var lexCompile = ((ToolStripMenuItem)form.MainMenuStrip.Items[1]).DropDownItems[0];
+                    var lexCompile = MenuItem(form, 1, 0);
                     string path = Path.Combine(dir, "words" + unicode + ".lex");
                     form.UnicodeOption = unicode;
                     memo.Text = text;
@@ -81,6 +81,46 @@ namespace BelleLin.Tests
                     Assert.Equal(text, memo.Text);
                     Assert.True(lexCompile.Enabled);
                 }
+            }
+        }
+
+        static ToolStripItem MenuItem(Form1 form, int menu, int item)
+        {
+            return ((ToolStripMenuItem)form.MainMenuStrip.Items[menu]).DropDownItems[item];
+        }
+
+        [Fact]
+        public void EditorCompilesTheOpenLexAndYaccFiles()
+        {
+            Directory.CreateDirectory(dir);
+            string lex = Path.Combine(dir, "calc.lex"), yacc = Path.Combine(dir, "calc.yacc");
+            File.WriteAllText(lex, "%{\n%}\n%%\n[0-9]+ { return \"NUM\"; }\n%%\n");
+            File.WriteAllText(yacc, "%token NUM\n%%\ns : NUM\n  ;\n%%\n%{\n%}\n");
+            using (var form = new Form1())
+            {
+                // Closes the message box that reports the result.
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (sender, e) => { foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList()) open.Close(); };
+                timer.Start();
+                form.OpenDocument(lex);
+                MenuItem(form, 1, 0).PerformClick();
+                form.OpenDocument(yacc);
+                MenuItem(form, 1, 1).PerformClick();
+                timer.Stop();
+            }
+
+            Assert.Contains("public class myLexicalAnalyzer : BelleLin.GALRENORLexicalAnalyzer", File.ReadAllText(lex + ".cs"));
+            Assert.Contains("public  class mySyntaxAnlyzer : BelleLin.LRParser", File.ReadAllText(yacc + ".cs"));
+        }
+
+        [Fact]
+        public void EditorHelpOpensTheHelpText()
+        {
+            using (var form = new Form1())
+            {
+                MenuItem(form, 3, 0).PerformClick();
+
+                Assert.StartsWith("BelleLin 5.0 - help", form.Controls.OfType<TextBox>().Single().Text);
             }
         }
     }
