@@ -184,9 +184,7 @@ namespace BelleLin
 
 			// Input that ends in a state that is not final is a dead end as well.
 			if (state != -1 && IsDone() && Array.IndexOf(FinalStates, state) < 0)
-			{
 				path.Add(state = -1);
-			}
 
 
 			// return back to the last final state or back to any state with lookahead != null
