@@ -45,9 +45,9 @@ namespace BelleLin.Tests
         [Fact]
         public void IfCodeCountsWordsLinesAndCharacters()
         {
-            string output = Run("001_BelleLin/src/if_code", "data.txt", "ab 12\ncd, e\n");
+            string output = Run("001_BelleLin/src/if_code", "data.txt", "ab 12\r\ncd's, e\n");
 
-            Assert.EndsWith("Word No:4 LineNo:2 CharacterNo:12", output);
+            Assert.EndsWith("Word No:5 LineNo:2 CharacterNo:15", output);
         }
 
         [Fact]
