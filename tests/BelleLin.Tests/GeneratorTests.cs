@@ -154,10 +154,26 @@ x(yz)*          { return ""XYZ""; }
 [0-9]+            { return ""INT""; }
 [0-9]+\.[0-9]+    { return ""REAL""; }
 \.                { return ""DOT""; }
-%%
-", "12.x3.5 7.");
+%%", "12.x3.5 7.");
 
             Assert.Equal(new[] { "INT:12", "DOT:.", "REAL:3.5", "INT:7", "DOT:." }, Tokens(scanner));
+
+            var trailing = new TrailingContextScanner();
+            trailing.install(Write("in.txt", "abc"));
+            Assert.Equal(new[] { "AB:ab", "C:c" }, Tokens(trailing));
+        }
+
+        /// <summary>"ab" before "c", a stop-mode token whose "c" is retracted, and "c".</summary>
+        class TrailingContextScanner : GALRENORLexicalAnalyzer
+        {
+            protected override void Install()
+            {
+                trans = new int[,] { { 0, 1, 'a' }, { 1, 2, 'b' }, { 2, 3, 'c' }, { 0, 4, 'c' } };
+                FinalStates = new[] { 3, 4 };
+                Lookaheads = new[] { "3;$;2", "4;;" };
+            }
+
+            protected override object Actions(int state) { return state == 3 ? "AB" : "C"; }
         }
 
         const string CalcYacc = @"/* calculator */
@@ -193,6 +209,11 @@ e : e '+' e { $$ = (int)$1 + (int)$3; }
             string state = actions.First(a => a.Value == reducePlus).Key.Split(' ')[0];
             Assert.Equal(reducePlus, actions[state + " +"]);
             Assert.StartsWith("s", actions[state + " *"]);
+
+            var table = new LALRParsingTable();
+            table.SaveReset(grammar, "Demo", "Calc", "CalcLex");
+            table.SaveReset(grammar, "Other");
+            Assert.Contains("namespace Demo\r\n{\r\n   public  class Other : BelleLin.LRParser", File.ReadAllText(grammar + ".cs"));
         }
 
         [Fact]
@@ -286,6 +307,15 @@ stmt : NUM '=' { Result.Add($1); }
             var syntax = Assert.Throws<Exception>(() => new MyParserGenerator().Generate(
                 Write("s.yacc", "%token NUM\n%%\ne : NUM\n  ;\n: NUM\n%%\n%{\n%}\n"), "T", "P", "L"));
             Assert.Contains("ERROR in scanning at the line NO [5] of the source File [s.yacc]", syntax.Message);
+
+            // Parse reads a grammar file to its end and gives up on a syntax error without an
+            // error state.
+            var reader = new GALRENORParserTab();
+            reader.lexan.install(Write("c.yacc", CalcYacc));
+            Assert.True(reader.Parse());
+            var broken = new GALRENORParserTab();
+            broken.lexan.install(Write("s.yacc", "%token NUM\n%%\ne : NUM\n  ;\n: NUM\n%%\n%{\n%}\n"));
+            Assert.False(broken.Parse());
         }
 
         static bool Accepts(string productions, string terminals, string input)

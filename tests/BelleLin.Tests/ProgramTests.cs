@@ -82,6 +82,25 @@ namespace BelleLin.Tests
                     Assert.True(lexCompile.Enabled);
                 }
             }
+
+            // New, then Save, writes none.txt in the working directory, not the file opened before.
+            string opened = Path.Combine(dir, "wordsFalse.lex"), cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                using (var form = new Form1())
+                {
+                    TextBox memo = form.Controls.OfType<TextBox>().Single();
+                    form.OpenDocument(opened);
+                    memo.Text = "";
+                    MenuItem(form, 0, 0).PerformClick();
+                    memo.Text = "new";
+                    MenuItem(form, 0, 2).PerformClick();
+                }
+            }
+            finally { Environment.CurrentDirectory = cwd; }
+            Assert.Equal(text, File.ReadAllText(opened));
+            Assert.Equal("new", File.ReadAllText(Path.Combine(dir, "none.txt")));
         }
 
         static ToolStripItem MenuItem(Form1 form, int menu, int item)

@@ -174,7 +174,7 @@ namespace BelleLin
 *";
 
             s+=("\n* source filname (LEX) :" + sourceFileName);
-            s+=("\n* target filname (C#)  :" + targetFileName);
+            s+=("\n* target filname (C#)  :" + targetfn);
             s+=("\n* target NameSpace (C#)  :" + NameSpace);
             s+=("\n* target ClassName (C#)  :" + ClassName);
             s+=@"
@@ -219,7 +219,7 @@ ERROR during generating Scanner";
          InstallToken(lexFn);
 
          Token token = NextToken();
-         for (; !(token.Attribute == TokenAttribute.Done); token = NextToken())
+         for (; !(token == null || token.Attribute == TokenAttribute.Done); token = NextToken())
          {
             RegularExpression re = new RegularExpression();
             NFA nfa = re.DFAFromToken(token);

@@ -228,10 +228,15 @@ namespace BelleLin
 
 
 
-			lookaheadIndex = IndexOfLookahead(state, path, path.Count);
+			// A stop leaves forward just after the final state's character; the end of input one
+			// further.
+			lookaheadIndex = IndexOfLookahead(state, path, IsDone() ? path.Count : path.Count - 1);
 
 			if (lookaheadIndex > 0)
+			{
 				forward -= lookaheadIndex;
+				lexbuf = sourceFile.Substring(lexeme_begining, forward - lexeme_begining);
+			}
 
 
 			string s = (string )Actions(state);
@@ -372,7 +377,7 @@ namespace BelleLin
 		public string CurrentLine()
 		{
 			string res = "";
-			for (int i = forward; i < sourceFile.Length - 1 && i > 0 && sourceFile[i] != '\n'; i--)
+			for (int i = forward - 1; i < sourceFile.Length - 1 && i > 0 && sourceFile[i] != '\n'; i--)
 				res = sourceFile[i] + res;
 
 			for (int i = forward; i > 0 && i < sourceFile.Length - 1 && sourceFile[i] != '\n'; i++)

@@ -375,7 +375,7 @@ namespace BelleLin
         { return Parse(this); }
         /// <summary>
         /// Unlike Loading, parse errors go through ErrorRecovery rather than throwing. It returns
-        /// false when input runs out without accept.
+        /// false when ErrorRecovery gives up without accept.
         /// </summary>
         public bool Parse(GALRENORParser p)
         {
@@ -450,7 +450,7 @@ namespace BelleLin
                     stack.Push(cur);
                     sp = int.Parse(cur.Value);
                     int gotof = Goto(sp, pElem.left);
-                    string action_str = Action(p1);
+                    string action_str = p.Action(p1);
                     PItem tempp = new PItem(action_str, pElem.ToString());
                     tempp.prod = pElem;
                     tempp.tr = action;
@@ -463,13 +463,13 @@ namespace BelleLin
                     return true;
                 }
                 inputToken=ErrorRecovery(inputToken) ;
-            } while (!lexan.IsDone());
+            } while (inputToken.Name != "");
             return false;
         }
         /// <summary>
         /// Pops state and value pairs until a state listed in P.ErrorStates is on top, then
         /// discards input up to that state's lookahead symbol. An empty token is returned if input
-        /// runs out first.
+        /// or the stack runs out first.
         /// </summary>
         private PToken ErrorRecovery(PToken token)
         {
@@ -492,6 +492,7 @@ namespace BelleLin
 
                     return tok;
                 }
+                if (stack.Count < 2) break;
                 popped = (PItem)stack.Pop();
                 // Two pops drop one value item and reach the next state item below it.
                 popped = (PItem)stack.Pop();
@@ -503,7 +504,7 @@ namespace BelleLin
         {
             string res = "";
             res += "\n\n\nERROR in parsing\n";
-            res += "\n" + lexan.ConsoleWrtieError("");
+            res += "\n" + lexan.ConsoleWrtieError(msg);
             Display(stack);
             Console.WriteLine(res);
             throw (new Exception(res));

@@ -170,7 +170,7 @@ namespace BelleLin
         public void SaveReset(string fn , string className)
         {
 
-           this.SaveReset(fn , this.ClassName ,this.NameSpaceName,this.LexClassName,null);
+           this.SaveReset(fn , this.NameSpaceName ,className,this.LexClassName,null);
         }
         /// <summary>
         /// Starts the output file, overwriting it, with the usings, the namespace and the class

@@ -259,8 +259,8 @@ namespace BelleLin
                     // Prods[0]; the order of ProdAdd calls fixes these numbers.
                     Prod prod = grammar.Prods[action.no - 1];
                     // One state is popped per body symbol; a production whose body holds one
-                    // empty-named symbol still pops one state here, unlike ParseSDD.
-                    for (int i = 0; i < prod.body.Count; i++)
+                    // empty-named symbol pops nothing, as in ParseSDD.
+                    for (int i = 0; i < prod.body.Count && prod.body[i].ToString() != ""; i++)
                         stack.Pop();
 
                     int state2 = stack.Peek();
@@ -478,7 +478,7 @@ namespace BelleLin
                 else if (action.action == 'r')
                 {
                     Prod prod = grammar.Prods[action.no - 1];
-                    for (int i = 0; i < prod.body.Count; i++)
+                    for (int i = 0; i < prod.body.Count && prod.body[i].ToString() != ""; i++)
                         stack.Pop();
 
                     int state2 = stack.Peek();
@@ -611,7 +611,7 @@ namespace BelleLin
         {
             name = n;
         }
-        public string ToString()
+        public override string ToString()
         {
             return name;
         }

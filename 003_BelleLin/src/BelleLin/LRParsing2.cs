@@ -85,9 +85,9 @@ namespace BelleLin
             if (AA.Count != N.Count + T.Count)
             {
                 // One extra entry is allowed when it is the empty string added for an empty-bodied
-                // production, and then any collected names are discarded.
+                // production, and then only its own name is discarded.
                 if (AA.Count == N.Count + T.Count + 1 && AA.IndexOf("") != -1)
-                    r = "";
+                    r = r.Replace("[]", "");
                 else
                 {
                     r = " Terminal Or Nonteminal Symbol 오류 " + r;

@@ -75,12 +75,11 @@ namespace BelleLin
         }
         public override string ToString()
         {
-            // maxState is the highest state seen in the actions, and the loop stops below it, so
-            // the last state's row is not printed.
+            // maxState is the highest state seen in the actions, and the loop prints its row too.
             int maxState = 0;
             for (int i = 0; i < Actions.Count; i++) if (Actions[i].state > maxState) maxState = Actions[i].state;
             string strout = "";
-            for (int j = 0; j < maxState; j++)
+            for (int j = 0; j <= maxState; j++)
             {
                 strout += "" + j + " ";
                 foreach (Terminal t in G.T)

@@ -117,16 +117,14 @@ namespace BelleLin
                 do
                 {
                     s += ch=buf[ptr++];
-                    // A backslash takes two more characters. The second of them is also the one
-                    // tested against toCh.
+                    // A backslash takes the next character with it, so an escaped toCh does not end
+                    // the span.
                     if (ch == '\\')
                     {
                         s += buf[ptr++];
-                        s += ch=buf[ptr++];
                     }
                     // Running past the buffer restores ptr and returns empty. A read beyond the
-                    // end throws instead and falls to the catch, which returns the partial text
-                    // with ptr advanced.
+                    // end throws instead and falls to the catch, which does the same.
                     if (ptr > buf.Length)
                     {
                         Display("ERROR in input " + buf.Substring(p));
@@ -141,6 +139,7 @@ namespace BelleLin
                 Console.WriteLine(ex.Message);
                 Console.WriteLine(buf);
                 Console.WriteLine(buf.Substring(p, buf.Length - p));
+                ptr = p; s = "";
             }
             return s;
         }

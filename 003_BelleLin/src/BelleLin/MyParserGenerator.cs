@@ -50,9 +50,9 @@ namespace BelleLin
                             Match item = (Match)mac;
                             string name = item.Groups["item"].Value;
                             string cast = "(" + attributeType + ")" + name;
-                            // Replace rewrites every occurrence of the matched text, not just this
-                            // match. A second match of the same $n would cast it twice.
-                            prd.action = prd.action.Replace(name, cast);
+                            // Every uncast occurrence of this $n (not of $n0..$n9) is cast at once,
+                            // so a second match of the same $n finds none left.
+                            prd.action = Regex.Replace(prd.action, @"(?<=[^\)])" + Regex.Escape(name) + @"(?!\d)", m => cast);
                         }
                     }
                 }
@@ -73,7 +73,7 @@ namespace BelleLin
                         string cast = "S[" + name + "]";
                         cast = cast.Replace("$$", "0");
                         cast = cast.Replace("$", "");
-                        prd.action = prd.action.Replace(name, cast);
+                        prd.action = Regex.Replace(prd.action, Regex.Escape(name) + @"(?!\d)", m => cast);
                     }
                 }
 

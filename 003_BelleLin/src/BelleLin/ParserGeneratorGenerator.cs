@@ -72,18 +72,18 @@ namespace BelleLin
             Grammar G = lrTable.G;
             G.name = "parser generator of parser generator ";
             G.S = "doc";
-            G.Add(G.N, "doc def trans idlist oplist gm");
+            G.Add(G.N, "doc def trans list gm auxi");
             G.Add(G.T, "%% %{ %} % ID OP ACTION AUXI COMMENT0 COMMENT ; : | { } '");
 
             Productions P = G.P;
             P.Add("doc -> def %% trans %% auxi");
             P.Add("def -> def COMMENT0", "Output(T2);");
             P.Add("def -> def % ID list", "RAdd(T3,T4);");
-            P.Add("def -> def /* COMMENT */");
+            P.Add("def -> def COMMENT");
             P.Add("def ->");
-            P.Add("idlist -> list ID", "T0=T1+\" \"+T2;");
-            P.Add("oplist -> list OP", "T0=T1+\" \"+T2;");
-            P.Add("oplist ->;");
+            P.Add("list -> list ID", "T0=T1+\" \"+T2;");
+            P.Add("list -> list OP", "T0=T1+\" \"+T2;");
+            P.Add("list ->;");
 
 
             P.Add("trans -> trans ID : gm { ACTION }", "GAdd(T2,T4,T6); FILL(T2);");

@@ -344,14 +344,12 @@ namespace IxdeTia
 
                 }
                 fileName = "none.txt";
+                absFileName = Path.GetFullPath(".") + "/" + fileName;
+                txtMemo.Text = "";
             }
             catch (Exception ex)
             {
                 MessageBox.Show(this, "There was an error during saving :" + ex.Message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
-            finally
-            {
-                txtMemo.Text = "";
             }
         }
 
@@ -375,14 +373,21 @@ namespace IxdeTia
         private void File_SaveMenu_Click(object sender, EventArgs e)
         {
             // Saves to the current path without a dialog, so a new document goes to the default
-            // path set in the constructor.
+            // path set in the constructor or by New.
             if (txtMemo.Text == "")
             {
                 MessageBox.Show("Source Code Is empty.");
             }
             else
             {
-                SaveDocument(absFileName);
+                try
+                {
+                    SaveDocument(absFileName);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, "There was an error during saving :" + ex.Message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 
@@ -404,9 +409,16 @@ namespace IxdeTia
                     saveFileDialog.Filter = "Text File(*.txt;*.lex;*.yacc)|*.txt;*.lex;*.yacc";
 
                 saveFileDialog.FileName = fileName;
-                if (saveFileDialog.ShowDialog() == DialogResult.OK)
+                try
                 {
-                    SaveDocument(saveFileDialog.FileName);
+                    if (saveFileDialog.ShowDialog() == DialogResult.OK)
+                    {
+                        SaveDocument(saveFileDialog.FileName);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, "There was an error during saving :" + ex.Message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
@@ -425,8 +437,8 @@ namespace IxdeTia
             else
                 sw = new StreamWriter(absFilePath, false, System.Text.Encoding.Default);
 
-            sw.Write(txtMemo.Text);
-            sw.Close();
+            try { sw.Write(txtMemo.Text); }
+            finally { sw.Close(); }
 
             FileInfo file = new FileInfo(absFilePath);
             if (file.Extension.ToLower() == ".lex")
@@ -627,7 +639,14 @@ namespace IxdeTia
         {
             String path = System.Environment.CurrentDirectory + "\\TextFile.txt";
 
-            OpenDocument(path);
+            try
+            {
+                OpenDocument(path);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "There was an error during Opending file : " + ex.Message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
     }

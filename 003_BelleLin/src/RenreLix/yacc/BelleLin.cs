@@ -488,8 +488,8 @@ namespace BelleLin
         }
 
         /// <summary>
-        /// Compares by the first differing character's code; equal prefixes are handled by length
-        /// as written below.
+        /// Compares by the first differing character's code; of two strings where one is a prefix
+        /// of the other, the longer is ranked first.
         /// </summary>
         private int less(string a, string b)
         {
@@ -503,7 +503,7 @@ namespace BelleLin
                 if (a[i] != b[i])
                     return a[i] - b[i];
             }
-            return 0;
+            return b.Length - a.Length;
         }
 
         // p항에서 lookhead에 의해서 들어갈 수 있는 state들을 찾는다.
