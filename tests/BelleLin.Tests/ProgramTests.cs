@@ -45,7 +45,7 @@ namespace BelleLin.Tests
         [Fact]
         public void IfCodeCountsWordsLinesAndCharacters()
         {
-            string output = Run("001_BelleLin/src/if_code", "data.txt", "ab 12\r\ncd's, e\n");
+            string output = Run("src/if_code", "data.txt", "ab 12\r\ncd's, e\n");
 
             Assert.EndsWith("Word No:5 LineNo:2 CharacterNo:15", output);
         }
@@ -53,7 +53,7 @@ namespace BelleLin.Tests
         [Fact]
         public void ExampleWorkClassifiesTokens()
         {
-            string output = Run("002_BelleLin/src/example_work", "test.txt", "Hello 12 7 3.14 1.5E2 a@b.cd\n");
+            string output = Run("src/example_work", "test.txt", "Hello 12 7 3.14 1.5E2 a@b.cd\n");
 
             Assert.Contains("[SCIENTIFIC]1.5E2", output);
             Assert.EndsWith("String: 6\nLine: 1\nCharacter: 29\nEven: 1\nOdd: 1\nInt: 2\nReal: 1\nScientific: 1\nIdentifier: 1\nEmail: 1", output);
