@@ -334,7 +334,6 @@ ERROR during generating Scanner";
       /// </summary>
       public Token TokenFrom(string re, string action)
       {
-         RegularExpression r1 = new RegularExpression();
          string xpr = ResolveReDef(re);
          Token t1 = new Token();
          t1.name = re;

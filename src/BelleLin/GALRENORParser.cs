@@ -166,9 +166,9 @@ namespace BelleLin
             }
             else
             {
-                ret = new PToken((string)sym, (string)lexan.lexbuf);
+                ret = new PToken(sym, lexan.lexbuf);
             }
-            if (sym == null) ret.Name = (string)lexan.lexbuf;
+            if (sym == null) ret.Name = lexan.lexbuf;
             return ret;
         }
         public bool Loading(string sourcefn, out String STACKTYPE)

@@ -131,10 +131,9 @@ namespace BelleLin
 
         public void Add(ArrayList NT, string list)
         {
-            string ss = list;
             string s;
 
-            string[] As = ss.Split(new Char[] { ' ' });
+            string[] As = list.Split(new Char[] { ' ' });
 
             for (int i = 0; i < As.Length; i++)
             {
@@ -221,9 +220,8 @@ namespace BelleLin
                 {
                     Production p = (Production)P[i];
                     AA.Add(p.left);
-                    foreach (Object o in p.rights)
+                    foreach (string s in p.rights)
                     {
-                        string s = (string)o;
                         // An empty symbol ends scanning of that body, so symbols after it are not
                         // checked.
                         if (s == null || s == "")
@@ -288,10 +286,8 @@ namespace BelleLin
         /// </summary>
         private bool isAlphaNumSM(string ss)
         {
-            char c;
-            foreach (char d in ss)
+            foreach (char c in ss)
             {
-                c = d;
                 if (c < 'a' || c > 'z')
                     if ('0' <= c && c <= '9')
                         ;
@@ -411,15 +407,13 @@ namespace BelleLin
 
             foreach (string s in lookahead) p.lookahead.Add(s);
 
-            foreach (Object o in rights)
+            foreach (string s in rights)
             {
-                string s = (string)o;
                 p.rights.Add(s);
             }
 
-            foreach (Object o in types)
+            foreach (string s in types)
             {
-                string s = (string)o;
                 p.types.Add(s);
             }
             return p;
@@ -579,8 +573,6 @@ namespace BelleLin
 
                     for (int j = 0; j < p.rights.Count; j++)
                     {
-                        string ppo = (string)p.rights[j];
-                        string ppr = (string)prod.rights[j];
                         if ((string)p.rights[j] != (string)prod.rights[j])
                         {
                             yn = false;
@@ -626,8 +618,6 @@ namespace BelleLin
 
                     for (int j = 0; j < p.rights.Count; j++)
                     {
-                        string ppo = (string)p.rights[j];
-                        string ppr = (string)prod.rights[j];
                         if ((string)p.rights[j] != (string)prod.rights[j])
                         {
                             yn = false;

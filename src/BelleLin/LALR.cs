@@ -129,15 +129,12 @@ namespace BelleLin
 
             ComputeFirstSymbolsOfAllNonterminals(G);
 
-            int i = 0, j;
+            int i = 0;
 
             // Production numbers are their indexes in G.P; reduce actions, Action cases and
             // ErrorState all refer to G.P by these numbers.
             for (i = 0; i < G.P.Count; i++)
                 ((Production)G.P[i]).no = i;
-
-            NFA ACTION = tab.ActionTable;
-            NFA GOTO = tab.GotoTable;
 
             Collection C = new Collection();
             ArrayList setC = C.C;
@@ -405,7 +402,7 @@ namespace BelleLin
         {
             Grammar G = tab.G;
             // Works on a copy, so the caller's set is not changed by the items added here.
-            Productions closureI = (Productions)I.Clone();
+            Productions closureI = I.Clone();
 
             bool extended = false;
 
@@ -438,9 +435,8 @@ namespace BelleLin
                             if (tails.IndexOf(Epsilon) >= 0)//마지막에 epsilon 이 있으면 
                             {
                                 tails.Remove(Epsilon);
-                                foreach (Object symbol in p.lookahead)
+                                foreach (string str in p.lookahead)
                                 {
-                                    string str = (string)symbol;
                                     if (tails.IndexOf(str) < 0)
                                         tails.Add(str);
                                 }
@@ -448,9 +444,8 @@ namespace BelleLin
                         }
                         else
                         {
-                            foreach (Object symbol in p.lookahead)
+                            foreach (string str in p.lookahead)
                             {
-                                string str = (string)symbol;
                                 if (tails.IndexOf(str) < 0)
                                     tails.Add(str);
                             }
@@ -516,10 +511,6 @@ namespace BelleLin
         //주어진 item set I 에서 M행에 있는 문법기호 X로 trans하여 새로운 Item Set
         Productions Goto(Productions I, string X) 
         {
-
-            Grammar G = tab.G;
-            NFA ACTION = tab.ActionTable;
-            
             Productions C = new Productions();
 
             for (int i = 0; i < I.Count; i++)
@@ -746,9 +737,8 @@ namespace BelleLin
                             //            이때 B는 A와 같지 않아야 한다.즉 A는 자신의 following(following of A)가 될 수 없다.
 
                             ArrayList followB = Follow(p.left);
-                            foreach( object a in followB)//except epsilon 
+                            foreach (string str in followB)//except epsilon 
                             {
-                                string str= (string)a;
                                 if (!followA.Contains(str))
                                     followA.Add(str);
                             }
@@ -759,26 +749,23 @@ namespace BelleLin
                             //        이때 β는 epsilon 이 아니고, B만 따로 분리한 것이지 뒤에 빈 문법기호 stack이 뒤따르는 것이 아니다. 
 
                             firstBeta.Remove(Epsilon);
-                            foreach(object a in firstBeta )
+                            foreach (string str in firstBeta)
                             {
-                                string str= (string)a;
                                 if (!followA.Contains(str))
                                     followA.Add(str);
                             }
 
                             ArrayList followB = Follow(p.left);
-                            foreach( object a in followB)//except epsilon 
+                            foreach (string str in followB)//except epsilon 
                             {
-                                string str= (string)a;
                                 if (!followA.Contains(str))
                                     followA.Add(str);
                             }
                         }
                         else
                         {
-                            foreach (object a in firstBeta)//세 번째 경우 ( beta가 존재하고, epsilon 포함, 이 아닐 때) 
+                            foreach (string str in firstBeta)//세 번째 경우 ( beta가 존재하고, epsilon 포함, 이 아닐 때) 
                             {
-                                string str = (string)a;
                                 if (!followA.Contains(str))
                                     followA.Add(str);
                             }

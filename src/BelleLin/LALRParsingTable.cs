@@ -114,7 +114,7 @@ namespace BelleLin
                 Trans t = (Trans)ActionTable.transition.transs[i];
                 if (t.p == s && t.edge == a) return t;
             }
-            return new Trans(0, "", 0, 'n', (Production)null);
+            return new Trans(0, "", 0, 'n', null);
         }
 
         public int Goto(int s, string E)
@@ -289,7 +289,6 @@ namespace BelleLin
 
 
 
-                Productions P = grammar.P;
                 //except production 0 ( S' -> S $)
                 for (int i = 1; i < this.G.P.Count; i++)
                 {

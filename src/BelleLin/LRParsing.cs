@@ -651,7 +651,7 @@ namespace BelleLin
         {
             head = left;
             for (int i = 0; i < list.Length; i++)
-                body.Add((IGrammarSymbol)list[i]);
+                body.Add(list[i]);
         }
         public Prod(string sprod)
         {
@@ -661,7 +661,7 @@ namespace BelleLin
             // Index 1 is skipped as the arrow; every body symbol is stored as a Terminal,
             // including nonterminals, which only their names distinguish.
             for (int i = 2; i < ss.Length; i++)
-                body.Add((IGrammarSymbol)new Terminal(ss[i]));
+                body.Add(new Terminal(ss[i]));
         }
 
         public override string ToString()

@@ -77,7 +77,7 @@ namespace BelleLin
              {
                  if (r.symbol == symbol)
                  {
-                     return (int)r.priority;
+                     return r.priority;
                  }
              }
 

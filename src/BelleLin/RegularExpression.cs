@@ -162,7 +162,7 @@ namespace BelleLin
          else if (sch == "[")
          {
             ArrayList alphabats = new ArrayList();
-            int k = 0, Q = 1;
+            int k = 0;
             string prev = "";
             string x = "";
             while (x != "]")
@@ -279,7 +279,6 @@ namespace BelleLin
          token.Install(re);
          string str = "";
 
-         int k = 0;
          while (token.value != null)
          {
             token.NextToken();
