@@ -53,7 +53,7 @@ namespace BelleLin
             + "\r\n   {"
             + "\r\n      switch (state)"
             + "\r\n       {";
-         Set us = new Set();
+         Set usedStates = new Set();
          // A state shared by several tokens gets one case label, under the first token in list
          // order, so earlier patterns win ties.
          for (int t = 0; t < nfa.TokenList.Count; t++)
@@ -66,9 +66,9 @@ namespace BelleLin
                // out ascending for each token.
                token.AcceptStates.Sort();
                int i = token.AcceptStates[a];
-               if (!us.HasNum(i))
+               if (!usedStates.HasNum(i))
                {
-                  us.Add(i);
+                  usedStates.Add(i);
                   s += string.Format("\r\n                  case {0}:", i);
                }
             }
@@ -99,7 +99,7 @@ namespace BelleLin
             s += "\r\n            {" + t.p + "," + t.q + "," + f + "}};";
          }
 
-         string lest = "FinalStates=new int[]{";
+         string finalStates = "FinalStates=new int[]{";
 
          for (int t = 0; t < nfa.TokenList.Count; t++)
          {
@@ -107,27 +107,27 @@ namespace BelleLin
 
             for (int a = 0; a < token.AcceptStates.Count; a++)
             {
-               lest += token.AcceptStates[a].ToString() + ",";
+               finalStates += token.AcceptStates[a].ToString() + ",";
             }
          }
-         lest += "}";
+         finalStates += "}";
          // Turns the trailing comma into the closing brace, e.g. "{3,7,}" becomes "{3,7};". With
          // no accept states the text stays "{}" and gets no semicolon.
-         lest = lest.Replace(",}", "};");
+         finalStates = finalStates.Replace(",}", "};");
 
-         string latt = "Lookaheads=new string[]{";
+         string lookaheads = "Lookaheads=new string[]{";
          for (int t = 0; t < nfa.TokenList.Count; t++)
          {
             Token token = (Token)nfa.TokenList[t];
             // Each entry is "acceptStates;attribute;lookaheads" for one token, in token list
             // order.
-            latt += "\"" + token.AcceptStates.ToString0() + ";" + token.sAttribute + ";" + token.Lookaheads.ToString0() + "\","; ;
+            lookaheads += "\"" + token.AcceptStates.ToString0() + ";" + token.sAttribute + ";" + token.Lookaheads.ToString0() + "\","; ;
          }
-         latt += "}";
-         latt = latt.Replace(",}", "};");
+         lookaheads += "}";
+         lookaheads = lookaheads.Replace(",}", "};");
          s += @"
-            " + lest + @"
-            " + latt + @"                
+            " + finalStates + @"
+            " + lookaheads + @"                
        }
     }
 }";
@@ -271,19 +271,19 @@ ERROR during generating Scanner";
       {
          int k = 0;
          string xpr = "";
-         int dum = 0;
+         int ptr = 0;
          string defName = "";
          // The state 2 check lets a reference at the very end of the string still be resolved
          // after the input runs out.
-         while (dum < re.Length || k == 2)
+         while (ptr < re.Length || k == 2)
          {
             switch (k)
             {
                case 0:
                   {
-                     string s = re[dum++].ToString();
+                     string s = re[ptr++].ToString();
                      // A trailing lone backslash reads past the end and throws.
-                     if (s == "\\") s += re[dum++];
+                     if (s == "\\") s += re[ptr++];
                      if (s == "{")
                      {
                         defName = "";
@@ -298,8 +298,8 @@ ERROR during generating Scanner";
                   }
                case 1:
                   {
-                     string s = re[dum++].ToString();
-                     if (s == "\\") s += re[dum++];
+                     string s = re[ptr++].ToString();
+                     if (s == "\\") s += re[ptr++];
                      if (s == "}")
                      {
                         k = 2;
@@ -358,7 +358,7 @@ ERROR during generating Scanner";
       /// </summary>
       Token NextToken()
       {
-         string ch_str = "";
+         string defName = "";
          string re = "";
          string action = "";
          int tpos = pos;
@@ -373,12 +373,12 @@ ERROR during generating Scanner";
                   else if (IsAlphabet(ch))
                   {
                      pos--;
-                     ch_str = SubstringID(buf, ref pos);
+                     defName = SubstringID(buf, ref pos);
                      re = SubstringRE(buf, ref pos);
                      re = "(" + re + ")";
                      // Definitions are wrapped in parentheses so a substituted name keeps its
                      // grouping. A repeated name makes SortedList.Add throw.
-                     map.Add(ch_str, ResolveReDef(re));
+                     map.Add(defName, ResolveReDef(re));
                      Q = 0;
                   }
                   else error();

@@ -538,7 +538,7 @@ namespace BelleLin
             for (int i = 0; i < G.N.Count; i++)
                 if ((string)G.N[i] == N)
                 {
-                    if (G.F[i].IndexOf(firstSymbol) == -1)//if (firstSymbol зззз in F[i] )
+                    if (G.F[i].IndexOf(firstSymbol) == -1)//if (firstSymbol not in F[i] )
                     {
                         G.F[i].Add(firstSymbol);
                         return true;
@@ -554,7 +554,7 @@ namespace BelleLin
             bool added = false;
             for (int i = 0; i < firstSymbols.Count; i++)
             {
-                if ( AddFirst(G, N, (string)firstSymbols[i]) )//if (firstSymbol зззз in F[i] )
+                if ( AddFirst(G, N, (string)firstSymbols[i]) )//if (firstSymbol not in F[i] )
                         added = true;
             }
 

@@ -85,11 +85,11 @@ namespace BelleLin
             }
 
             //Automatically-generated Parser의 오류로 인해 정의한 메소드
-            public void Add(string symbol, string associativity, int prioty)
+            public void Add(string symbol, string associativity, int priority)
             {
                 // Arguments are passed to parsingRule.Add in a different order: associativity,
                 // then symbol, then priority.
-                parser.parsingTable.parsingRule.Add(associativity, symbol, prioty);
+                parser.parsingTable.parsingRule.Add(associativity, symbol, priority);
             }
         }
         //Automatically-generated Parser의 오류로 인해 정의한 변수

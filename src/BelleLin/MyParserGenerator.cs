@@ -79,16 +79,16 @@ namespace BelleLin
 
                 // DefineSymbol returns a non-empty message when the grammar's symbols are
                 // inconsistent. Generation stops before any table is built.
-                string ss = tp.tab1.G.DefineSymbol();
+                string symbolErrors = tp.tab1.G.DefineSymbol();
 
                 tp.tab1.G.Display();
-                if (ss != "")
+                if (symbolErrors != "")
                 {
-                    Console.WriteLine(ss);
+                    Console.WriteLine(symbolErrors);
                     // Waits for a key so the console error stays readable before the exception
                     // ends the run.
                     Console.Read();
-                    throw new Exception(ss);
+                    throw new Exception(symbolErrors);
                 }
                 LALRParser lalr = new LALRParser();
                 LALRParsingTable LRParserTab = lalr.MakeLALRTable(tp.tab1.G, tp.tab1.parsingRule);
@@ -103,9 +103,9 @@ namespace BelleLin
                 msg = "\r\n***************************************************\r\n*\r\n*  Paser Gerneration has been completed.\r\n*\r\n***************************************************";
                 Console.WriteLine(msg);
             }
-            catch (System.Exception msg)
+            catch (System.Exception ex)
             {
-                throw new System.Exception(msg.Message);
+                throw new System.Exception(ex.Message);
             }
         }
     }

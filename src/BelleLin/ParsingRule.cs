@@ -57,12 +57,12 @@ namespace BelleLin
          /// </summary>
          public void Add(string associativity, string symbol, int priority)
          {
-             string[] rules;
-             rules = symbol.Split(' ');
-             for (int i = 0; i < rules.Length; i++)
-                 if (rules[i].Trim() != "")
+             string[] symbols;
+             symbols = symbol.Split(' ');
+             for (int i = 0; i < symbols.Length; i++)
+                 if (symbols[i].Trim() != "")
                  {
-                     this.Add(new Rule(associativity, rules[i].Trim(), priority));
+                     this.Add(new Rule(associativity, symbols[i].Trim(), priority));
                  }
 
          }

@@ -257,7 +257,7 @@ namespace IxdeTia
         private ToolStripMenuItem File_SaveMenu;
 
         private string absFileName = "";    // 원래 파일이름
-        private string absDir = "";
+        private string fileExtension = "";
         private string fileName = "None.txt";    // 원래 이름
         /// <summary>
         /// Chooses Unicode or the system default encoding for both reading and writing files.
@@ -305,7 +305,7 @@ namespace IxdeTia
             try
             {
                 fileName = new FileInfo(absFileName).Name;
-                absDir = new FileInfo(absFileName).Extension;
+                fileExtension = new FileInfo(absFileName).Extension;
                 this.Text = title + "(" + fileName + ")";
             }
             catch (Exception ex)
